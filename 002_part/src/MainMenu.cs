@@ -314,7 +314,7 @@ public class MainMenu : MonoBehaviour
             return;
         }
         InAppPurchaseScript.Instance.RewaredVideoCase = x;
-        AdVedioCallBack.type = AdVedioCallBack.VideoType.getcoins;
+        AdVedioCallBack.type = AdVedioCallBack.VideoType.MainMenuwatchvideo;
         adsmanager.Instance.showVideo();
     }
     public void Rewardcoins()
@@ -327,7 +327,7 @@ public class MainMenu : MonoBehaviour
     public void dailyrewardvideo(int b)
     {
         InAppPurchaseScript.Instance.RewaredVideoCase = b;
-        AdVedioCallBack.type = AdVedioCallBack.VideoType.dailymoney;
+        AdVedioCallBack.type = AdVedioCallBack.VideoType.dailyrewardvideo;
         adsmanager.Instance.showVideo();
     }
     public void rewarddailycoins()
