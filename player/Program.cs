@@ -15,7 +15,7 @@ public static class Program
     public const string MenuScene = "MainMenu";
 
     // The screens of the menu, each one GameObject; all start inactive.
-    static readonly string[] Screens = { "MenuUI", "LevelSelectionUI", "LoadingUi", "ExitUi", "LbUi", "InformUI",
+    internal static readonly string[] Screens = { "MenuUI", "LevelSelectionUI", "LoadingUi", "ExitUi", "LbUi", "InformUI",
         "SettingsUI", "CharacterUI", "weaponryUI", "CoinShopUI", "NoMoney" };
 
     // The array lengths that MainMenu's comments give; any other array is empty.

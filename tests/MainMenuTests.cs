@@ -6,13 +6,10 @@ using Xunit;
 
 public class MainMenuTests : MenuTest
 {
-    private static readonly string[] Screens = { "MenuUI", "LevelSelectionUI", "LoadingUi", "ExitUi", "LbUi", "InformUI",
-        "SettingsUI", "CharacterUI", "weaponryUI", "CoinShopUI", "NoMoney" };
-
     [Fact]
     public void StartWritesTheDefaultsAndOpensOnlyTheMenu()
     {
-        Assert.Equal(new[] { "MenuUI" }, Screens.Where(Open));
+        Assert.Equal(new[] { "MenuUI" }, Program.Screens.Where(Open));
         Assert.True(PlayerPrefs.HasKey("TotalCoins") && PlayerPrefs.HasKey("LevelsCompleted"));
         Assert.Equal(new[] { 0, 0, 1, 1, 1, 1 }, new[] { "TotalCoins", "LevelsCompleted", "sound", "music", "notification", "RemoveAds" }.Select(Pref));
         Assert.All(new[] { "Weapon1", "Weapon4", "Character1", "Character5", "CurrentWeapon", "CurrentCharacter" },
@@ -39,16 +36,16 @@ public class MainMenuTests : MenuTest
         Assert.Equal(new[] { 700, 0, 1, 2 }, new[] { "TotalCoins", "sound", "Character2", "CurrentCharacter" }.Select(Pref));
         Assert.False(PlayerPrefs.HasKey("Character1"));
         Assert.Equal("700", Get<Text>("TotalCoins[2]").text);
-        Assert.Equal(new[] { "LevelSelectionUI" }, Screens.Where(Open));
+        Assert.Equal(new[] { "LevelSelectionUI" }, Program.Screens.Where(Open));
 
         PlayerPrefs.SetInt("MenuTapped", 0);
         Program.LoadMenu();
-        Assert.Equal(new[] { "weaponryUI" }, Screens.Where(Open));
+        Assert.Equal(new[] { "weaponryUI" }, Program.Screens.Where(Open));
 
         PlayerPrefs.SetInt("TryWeapon", 0);
         PlayerPrefs.SetInt("TryCharacter", 2);
         Program.LoadMenu();
-        Assert.Equal(new[] { "CharacterUI" }, Screens.Where(Open));
+        Assert.Equal(new[] { "CharacterUI" }, Program.Screens.Where(Open));
     }
 
     [Fact]
