@@ -173,6 +173,8 @@ public class MainMenuTests : MenuTest
         Assert.True(Open("NoMoney") && !Open("weaponryUI"));
         Run("MainMenu OnClickNoMoreCoinsNo");
         Assert.True(Open("weaponryUI") && !Open("NoMoney"));
+        Run("MainMenu OnClickweaponryBack", "MainMenu OnClickCharacters", "MainMenu OnClickBuyCharacter 1", "MainMenu OnClickNoMoreCoinsNo");
+        Assert.True(Open("CharacterUI") && !Open("weaponryUI") && !Open("NoMoney"));
         Run("MainMenu OnClickBuyWeapon 2", "MainMenu OnClickNoMoreCoinsYes");
         Assert.True(Open("CoinShopUI") && !Open("NoMoney") && !Open("weaponryUI"));
         Assert.Equal(Color.white, Get<Image>("GetFreeCoins").color);

@@ -32,6 +32,8 @@ public class MainMenu : MonoBehaviour
     public AudioSource Clickedbutton;
 
     public GameObject NoMoney;
+    // The store that the no-money prompt returns to when the player declines.
+    private GameObject NoMoneyStoreUI;
     [Header("Leaderboard")]
     [SerializeField]
     private GameObject LbUi;
@@ -203,10 +205,10 @@ public class MainMenu : MonoBehaviour
         if (CoinRewarded && InformUI.activeSelf && CurrentServerState == ServerState.RewardNotClaimed)
         {
             // Each frame moves the shown value a share of the remaining gap, which is
-            // Time.deltaTime * 5, and rounds to a whole coin. For example, from 1000 toward 8000
-            // at 0.02 s per frame the share is 0.1, so the value becomes 1700, and the next frame
-            // 2330.
-            CurrentCoinValue = Mathf.RoundToInt(Mathf.Lerp(CurrentCoinValue, PlayerPrefs.GetInt("TotalCoins"), Time.deltaTime * 5.0f));
+            // Time.deltaTime * 5, and rounds up to a whole coin, so it moves at least one coin and
+            // reaches the total. For example, from 1000 toward 8000 at 0.02 s per frame the share
+            // is 0.1, so the value becomes 1700, and the next frame 2330.
+            CurrentCoinValue = Mathf.CeilToInt(Mathf.Lerp(CurrentCoinValue, PlayerPrefs.GetInt("TotalCoins"), Time.deltaTime * 5.0f));
             Coins.text = CurrentCoinValue.ToString();
             if (CurrentCoinValue == PlayerPrefs.GetInt("TotalCoins"))
             {
@@ -383,7 +385,10 @@ public class MainMenu : MonoBehaviour
             PlayerPrefs.SetInt("FireButton", 0);
             fireButtonImage.sprite = toggleSprites[1];
             fireOrientText.text = "Left";
-            NotificationManager.CancelAll();
+            if (PlayerPrefs.GetInt("notification") == 0)
+            {
+                NotificationManager.CancelAll();
+            }
         }
     }
 
@@ -644,6 +649,7 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void OnClickBuyCharacter(int ID)
     {
+        NoMoneyStoreUI = CharacterUI;
         switch (ID)
         {
             case 1:
@@ -835,6 +841,7 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void OnClickBuyWeapon(int ID)
     {
+        NoMoneyStoreUI = weaponryUI;
         switch (ID)
         {
             case 1:
@@ -984,7 +991,7 @@ public class MainMenu : MonoBehaviour
     public void OnClickNoMoreCoinsNo()
     {
         NoMoney.SetActive(false);
-        weaponryUI.SetActive(true);
+        NoMoneyStoreUI.SetActive(true);
     }
 
 
