@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Adunion4Unity {
 
-    private readonly string AdndroidAdPackageName = "com.sdkUnity.UnityApiAbsorb";
+    private readonly string AndroidAdClassName = "com.sdkUnity.UnityApiAbsorb";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private readonly string AndroidPayClassName = "pay.unity.UnityPayAbsorb";
 
@@ -12,7 +12,7 @@ public class Adunion4Unity {
 
     private AndroidJavaClass mAndroidAdClass;
     private AndroidJavaClass mAndroidPayClass;
-    private AndroidJavaObject mAdnroidGameObj;
+    private AndroidJavaObject mAndroidMaskView;
     private AndroidJavaObject mActivity;
     private AndroidJavaObject mWindow;
     private bool isShowMask;
@@ -32,7 +32,7 @@ public class Adunion4Unity {
 
     void Init(){
         if (mAndroidAdClass == null) {
-			mAndroidAdClass = new AndroidJavaClass (AdndroidAdPackageName);
+			mAndroidAdClass = new AndroidJavaClass (AndroidAdClassName);
 		}
         if (mAndroidPayClass == null) {
 			mAndroidPayClass = new AndroidJavaClass (AndroidPayClassName);
@@ -105,19 +105,19 @@ public class Adunion4Unity {
 	}
 	void ShowMask(){
 
-		if (mAdnroidGameObj == null) {
-			mAdnroidGameObj = new AndroidJavaObject("com.lt.simpleimage.SimpleView",mActivity);
+		if (mAndroidMaskView == null) {
+			mAndroidMaskView = new AndroidJavaObject("com.lt.simpleimage.SimpleView",mActivity);
 		}
-		if (mAdnroidGameObj!=null) {
-			mAdnroidGameObj.Call("Show",mWindow);
+		if (mAndroidMaskView!=null) {
+			mAndroidMaskView.Call("Show",mWindow);
 		}
 	}
 	void HideMask(){
-		if (mAdnroidGameObj == null) {
-			mAdnroidGameObj = new AndroidJavaObject("com.lt.simpleimage.SimpleView",mActivity);
+		if (mAndroidMaskView == null) {
+			mAndroidMaskView = new AndroidJavaObject("com.lt.simpleimage.SimpleView",mActivity);
 		}
-		if (mAdnroidGameObj!=null) {
-			mAdnroidGameObj.Call("Hide",mWindow);
+		if (mAndroidMaskView!=null) {
+			mAndroidMaskView.Call("Hide",mWindow);
 		}
 	}
 	public void CloseMaskLogo() {
@@ -136,19 +136,19 @@ public class Adunion4Unity {
     public void Pay(int payid, string payStr){
         if (payStr != null)
         {
-            if (myDic == null)
+            if (mProductPayIds == null)
             {
-                myDic = new Dictionary<string, int>(7);
-				myDic.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.500coins",0);
-				myDic.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.1000coins",1);
-				myDic.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.2000coins",2);
-				myDic.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.4500coins",3);
-				myDic.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.6000coins",4);
-				myDic.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.10000coins",5);
-				myDic.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.15000coins",6);
+                mProductPayIds = new Dictionary<string, int>(7);
+				mProductPayIds.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.500coins",0);
+				mProductPayIds.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.1000coins",1);
+				mProductPayIds.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.2000coins",2);
+				mProductPayIds.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.4500coins",3);
+				mProductPayIds.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.6000coins",4);
+				mProductPayIds.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.10000coins",5);
+				mProductPayIds.Add("com.unity3d.stickmanchamps.elite.shooter.strikeforce.15000coins",6);
             }
             int value;
-            if (myDic.TryGetValue(payStr, out value))
+            if (mProductPayIds.TryGetValue(payStr, out value))
             {
                 switch (value)
                 {
@@ -192,7 +192,7 @@ public class Adunion4Unity {
             Debug.Log("+++ Over PayId");
         }
     }
-    private static Dictionary<string, int> myDic = null;
+    private static Dictionary<string, int> mProductPayIds = null;
 
     // 显示Android的Toast。
     public void ShowToast(string s){
