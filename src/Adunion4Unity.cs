@@ -150,30 +150,7 @@ public class Adunion4Unity {
             int value;
             if (mProductPayIds.TryGetValue(payStr, out value))
             {
-                switch (value)
-                {
-                    case 0:
-                        payid = 0;
-                        break;
-                    case 1:
-                        payid = 1;
-                        break;
-                    case 2:
-                        payid = 2;
-                        break;
-                    case 3:
-                        payid = 3;
-                        break;
-                    case 4:
-                        payid = 4;
-                        break;
-                    case 5:
-                        payid = 5;
-                        break;
-                    case 6:
-                        payid = 6;
-                        break;
-                }
+                payid = value;
                 if (mAndroidPayClass != null)
                 {
                     Debug.Log("+++ pay id: " + payid);
