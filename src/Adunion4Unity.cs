@@ -181,7 +181,7 @@ public class Adunion4Unity {
     public long getFakeServerTime() {
         DateTime UnixTime = new DateTime(1970, 1, 1);
         DateTime curTime = DateTime.Now;
-        long fakeTime = (curTime.Ticks - UnixTime.Ticks) / 10000000;
+        long fakeTime = (curTime.Ticks - UnixTime.Ticks) / TimeSpan.TicksPerSecond;
         return fakeTime;
     }
     public void Toast(string msg){
