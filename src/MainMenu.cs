@@ -86,7 +86,7 @@ public class MainMenu : MonoBehaviour
     public GameObject CoinShopUI;
     public Text[] TotalCoins;
     public Image GetFreeCoins;
-    private Color tempColor;
+    private Color freeCoinsStartColor;
 
     public static MainMenu Instance
     {
@@ -98,10 +98,10 @@ public class MainMenu : MonoBehaviour
         Debug.Log("+++ MainMenu.Awake()");
         // Store the initial tint of the free-coins image; watchvideo compares against it to tell
         // whether a reward video has been made available.
-        tempColor = GetFreeCoins.color;
+        freeCoinsStartColor = GetFreeCoins.color;
         PlayerPrefs.SetInt("RemoveAds", 1);
 
-        // The static Instance is set here; before any Awake it is null, and the last MenuMain to
+        // The static Instance is set here; before any Awake it is null, and the last MainMenu to
         // wake replaces it.
         instance = this;
 
@@ -311,7 +311,7 @@ public class MainMenu : MonoBehaviour
         // Case 2 is blocked until GetFreeCoins is no longer tinted the colour captured in Awake.
         // It turns white only when the coin shop finds a reward video ready, or when the player
         // accepts the no-money prompt.
-        if (x == 2 && GetFreeCoins.color == tempColor)
+        if (x == 2 && GetFreeCoins.color == freeCoinsStartColor)
         {
             return;
         }
