@@ -1185,7 +1185,7 @@ public class MainMenu : MonoBehaviour
     {
         // Toggles the parent of the Coins label, so the whole counter group shows or hides
         // together.
-        Coins.transform.parent.transform.gameObject.SetActive(set);
+        Coins.transform.parent.gameObject.SetActive(set);
     }
 
     public void OnClickLeaderboardBack()
